@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SkinShopItemData
+{
+    public string name;
+    public Sprite image;
+    public int price;
+    public SkinType skinType;
+}
