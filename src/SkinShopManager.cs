@@ -38,7 +38,7 @@ public class SkinShopManager : MonoBehaviour
             SkinShopItem shopItem = Instantiate(listItemPrefab, listItemsParent).GetComponent<SkinShopItem>();
             shopItem.Set(skinsData.skins[i]);
 
-            shopItem.backgroundImg.color = skinsData.skins[i].skinType == SkinType.Normal ? basicColor : (skinsData.skins[i].skinType == SkinType.Rare ? rareColor: legendaryColor);
+            shopItem.backgroundImg.color = skinsData.skins[i].skinType == SkinType.Base ? basicColor : (skinsData.skins[i].skinType == SkinType.Rare ? rareColor: legendaryColor);
         }
 
         metalsTxt.text = DBmanager.Metal.ToString();

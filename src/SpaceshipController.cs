@@ -423,7 +423,7 @@ public class SpaceshipController : NetworkBehaviour
 
         switch(type)
         {
-            case PickupItem.PickupType.Meteor:
+            case PickupItem.PickupType.Star:
                 IncreaseTrail(trailIncrementRate/2);
             break;
 
@@ -439,7 +439,7 @@ public class SpaceshipController : NetworkBehaviour
     void RpcCollectPickup(PickupItem.PickupType type)
     {
         if(isLocalPlayer)
-            MinigameManager.instance.GainMetals(type == PickupItem.PickupType.Meteor?10:30);
+            MinigameManager.instance.GainMetals(type == PickupItem.PickupType.Star?10:30);
     }
 
     #region Death Respawn

@@ -1,0 +1,6 @@
+// Stand-in for Mirror's CommandAttribute.
+namespace Mirror;
+
+public class CommandAttribute : System.Attribute
+{
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's Rect.
+namespace UnityEngine;
+
+public struct Rect
+{
+    public float x, y, width, height;
+
+    public Rect(float x, float y, float width, float height) => (this.x, this.y, this.width, this.height) = (x, y, width, height);
+}
