@@ -18,7 +18,7 @@ public class PickupTests
     public void PickupIsKeptForReuseOnceAndCanBeCollectedAgain() {
         host.Command("run 30");
         PickupItem star = host.pickups[0];
-        MinigameManager.instance.SpawnLeftoverPickups(new Vector3(10, -10), 20);
+        MinigameManager.instance.SpawnLeftoverPickups(new Vector3(10, -10), 10);
         Vector3 placed = star.transform.position;
         MinigameManager.instance.SpawnLeftoverPickups(new Vector3(-10, -10), 10);
         Assert.Equal(placed, star.transform.position);
