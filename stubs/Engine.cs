@@ -27,7 +27,8 @@ public static class Engine
         foreach (GameObject gameObject in destroyed)
         {
             gameObject.transform.SetParent(null);
-            components.RemoveAll(component => gameObject.Hierarchy().Contains(component.gameObject));
+            var gone = gameObject.Hierarchy().ToHashSet();
+            components.RemoveAll(component => gone.Contains(component.gameObject));
         }
         destroyed.Clear();
     }
