@@ -196,7 +196,7 @@ public class SpaceshipController : NetworkBehaviour
             body.rotation = Quaternion.Lerp(body.rotation, NewRot, DetourCorrectionFactor * (joystick.touchDown?0.1f:1f));
             RotationDetour = Quaternion.Inverse(transform.rotation) * NewRot;
 
-            trailMgr.trail.emitting = true;
+            trailMgr.trail.emitting = error <= 0.5f;
         }
 
         StatePayload current = new StatePayload(timeInMillis, transform.position, transform.rotation, joyInput);
@@ -278,9 +278,9 @@ public class SpaceshipController : NetworkBehaviour
             if(lastState.Time >= time)
             for(int i = 0; i < 50; i++)
             {
-                if(serverStateBuffer.ContainsKey(time - i))
+                if(serverStateBuffer.ContainsKey(time - i*100))
                 {
-                    tempServerState = serverStateBuffer[time - i];
+                    tempServerState = serverStateBuffer[time - i*100];
                     Debug.Log($"Found closest state at {tempServerState.Time}, requested {time}");
                     break;
                 }
@@ -309,7 +309,7 @@ public class SpaceshipController : NetworkBehaviour
 
         int shifts = (int)(((timeInMillis - sentTime)*timeDelayErrorFix/1000f) * 50); // How many times should update the position and rotation
         Quaternion estimatedRot = rotation;
-        Vector3 forward = (rotation*Vector3.forward).normalized;
+        Vector3 forward = (rotation*Vector3.up).normalized;
 
         Vector3 estimatedPos = position + forward*speed*shifts;
 
@@ -330,7 +330,7 @@ public class SpaceshipController : NetworkBehaviour
         }
         int shifts = (int)(((timeInMillis - sentTime)*timeDelayErrorFix/1000f) * 50); // How many times should update the position and rotation
         Quaternion calculatedRot = rotation;
-        Vector3 calculatedPos = position + (rotation*Vector3.forward).normalized*speed*shifts;
+        Vector3 calculatedPos = position + (rotation*Vector3.up).normalized*speed*shifts;
 
         for(int i = 0; i < shifts; i++)
         {
@@ -411,14 +411,16 @@ public class SpaceshipController : NetworkBehaviour
     [Command]
     void CmdCheatKills()
     {
+        if(!isLocalPlayer) return;
         OnKill();
     }
 
     public void CollectPickup(PickupItem.PickupType type)
     {
-        if(isClient)
+        if(!isServer)
         {
             Debug.Log("Server function ran on client. That's illegal!");
+            return;
         }
 
         switch(type)

@@ -9,6 +9,7 @@ public struct Vector3
 
     public static Vector3 zero => new Vector3(0, 0);
     public static Vector3 forward => new Vector3(0, 0, 1);
+    public static Vector3 up => new Vector3(0, 1, 0);
     public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
     public Vector3 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : zero;
 
