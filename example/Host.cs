@@ -136,7 +136,7 @@ public class Host
                 break;
             case "state":
                 foreach (SpaceshipController ship in new[] { player, remote }) {
-                    Console.WriteLine($"{ship.pname}: position {ship.transform.position}, heading {ship.transform.rotation * new Vector3(0, 1)}, scale {ship.scaleMultiplier:F2}, "
+                    Console.WriteLine($"{ship.pname}: position {ship.transform.position}, heading {ship.transform.rotation * Vector3.up}, scale {ship.scaleMultiplier:F2}, "
                         + $"speed {ship.speed:F2}, score {ship.Scores}, trail {ship.trailMgr.trail.time:F2}s{(ship.dead ? ", dead" : "")}");
                 }
                 Console.WriteLine($"metal {DBmanager.Metal}, timer {holder.timerTxt.text}, boost button {Shown(holder.boostBtn.gameObject)}, dead screen {Shown(holder.deadScreen)}");

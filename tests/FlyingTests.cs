@@ -16,7 +16,7 @@ public class FlyingTests
         Assert.Equal(new Vector2(0.6f, 0.8f), host.joystick.input);
         host.Command("joy 50 0");
         host.Command("run 40");
-        Assert.True((host.player.transform.rotation * new Vector3(0, 1)).x > 0.99f);
+        Assert.True((host.player.transform.rotation * Vector3.up).x > 0.99f);
         host.Command("release");
         Assert.Equal(Vector2.zero, host.joystick.input);
     }
