@@ -288,14 +288,13 @@ public class SpaceshipController : NetworkBehaviour
         }
         
         Vector3 posError = tempServerState.Position - clientState.Position;
-        int serverTime = lastState.Time;
         if(Mathf.Abs(posError.magnitude) < 0.2f && lastState.Time - time < 500)
         {
 
         }
         else
         {
-            RpcRubberBand(joyInput, serverStateBuffer.Values.Last().Position, serverStateBuffer.Values.Last().Rotation, trailMgr.positions, timeInMillis);
+            RpcRubberBand(joyInput, lastState.Position, lastState.Rotation, trailMgr.positions, timeInMillis);
         }
     }
     #endregion
@@ -337,7 +336,6 @@ public class SpaceshipController : NetworkBehaviour
             calculatedRot = Quaternion.Lerp(calculatedRot, getTurnAngle(input), turningSmoothFactor * input.magnitude);
         }
         
-        float distance = Vector3.Distance(calculatedPos, position);
         Detour = calculatedPos - transform.position - DetourError;
         RotationDetour = Quaternion.Inverse(transform.rotation) * calculatedRot;
 
@@ -345,7 +343,7 @@ public class SpaceshipController : NetworkBehaviour
     }
     
     [ClientRpc]
-    void RpcUpdateTrail(UnityEngine.Vector3[] positions)
+    void RpcUpdateTrail(Vector3[] positions)
     {
     }
     #endregion
