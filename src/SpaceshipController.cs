@@ -219,8 +219,8 @@ public class SpaceshipController : NetworkBehaviour
                 serverStateBuffer.Add(roundedTime, current);
                 if (serverStateBuffer.Count > 1024)
                 {
-                    int last = serverStateBuffer.Keys.First();
-                    serverStateBuffer.Remove(last);
+                    int oldest = serverStateBuffer.Keys.First();
+                    serverStateBuffer.Remove(oldest);
                 }
             }
 
@@ -272,7 +272,7 @@ public class SpaceshipController : NetworkBehaviour
         StatePayload tempServerState;
         if(serverStateBuffer.ContainsKey(time))
             tempServerState = serverStateBuffer[time];
-        else // Chhoose another one, just to keep it alive
+        else // Choose another one, just to keep it alive
         {
             tempServerState = lastState;
             if(lastState.Time >= time)
