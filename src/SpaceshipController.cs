@@ -188,8 +188,6 @@ public class SpaceshipController : NetworkBehaviour
             Vector3 NewPos = body.position + Detour;
             Quaternion NewRot = body.rotation * RotationDetour;
 
-            if(Detour.magnitude>0.5f) trailMgr.trail.emitting = false;
-            
             body.position = Vector3.Lerp(body.position, NewPos, Mathf.Abs(Detour.magnitude) > 0.2f ? DetourCorrectionFactor*2*Detour.magnitude : DetourCorrectionFactor);
             Detour = NewPos - body.position;
 
